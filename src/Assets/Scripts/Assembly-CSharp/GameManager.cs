@@ -1,0 +1,5 @@
+public enum CurrentScene
+{
+    Title,
+    Battle
+}
