@@ -81,11 +81,11 @@ public class Player : MonoBehaviour
         //ボールを投げるorキャッチする
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            if (this.ball.ballState == Ball.BallState.Default)
+            if (this.ball.ballState == Ball.BallState.HoldingPlayer)
             {
                 this.ball.BallThrow(this.playerCharacter.status.BallSpeedGain);
             }
-            else if (this.ball.ballState != Ball.BallState.Default)
+            else if (this.ball.ballState != Ball.BallState.HoldingPlayer)
             {
                 if (this.playerCharacter.BattleCatchJudge(this.playerCharacter.catchTimer))
                 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 [CreateAssetMenu(fileName = "SceneScriptableObject", menuName = "SceneScriptableObject")]
-public class SceneChanger : ScriptableObject
+public class SceneChanger : ScriptableObject, ISerializationCallbackReceiver
 {
     public struct Stage
     {
