@@ -53,7 +53,6 @@ namespace UnityEngine
         // One frame with these keys down: Start where it is due, Update, then the triggers, then a scene load if one was asked for.
         public static void Frame(params string[] keys)
         {
-            Input.keysDown.Clear();
             Input.keysDown.UnionWith(keys);
             Time.time += Step;
             MonoBehaviour[] current = behaviours.ToArray();
