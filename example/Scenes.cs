@@ -8,7 +8,7 @@ public static class Scenes
     public static readonly string[] EnemyNames = { "Slime01", "FreakWood01", "Slime02", "Skelton", "FreakWood02", "Boss" };
 
     // Places and sizes: the ball flies at most 6 a frame (speed 30 x 10 x 0.02 s), and 60 in a catch window (0.2 s), so a
-    // character's box is 8 wide, lanes are 10 apart and 4 high, and each shield stands 90 beyond the outer rows, 20 wide.
+    // character's box is 8 wide and 4 high, lanes are 10 apart, and each shield, 20 wide, begins 80 beyond the outer rows.
     const float RowSpace = 10f, LaneSpace = 10f, ShieldX = 120f;
 
     public static SceneChanger SceneChanger { get; private set; }
