@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,11 +36,12 @@ static class Game
         return most;
     }
 
-    // A new game, through the tutorial, to the battle's start.
-    public static SceneChanger ToBattle()
+    // A new game, through the tutorial, to the battle's start; a change to the battle scene is made before it starts.
+    public static SceneChanger ToBattle(Action change = null)
     {
         SceneChanger sceneChanger = Scenes.Start();
         Scenes.ClickStart();
+        change?.Invoke();
         Engine.Frame();
         Engine.Frame();
         for (int i = 0; i < 10; i++) Engine.Frame("space");
@@ -47,6 +49,16 @@ static class Game
         Engine.Frame("x");
         Assert.False(BattleUI.battleOver);
         return sceneChanger;
+    }
+
+    // Frames until the map's move ends, on this stage point.
+    public static void MapMoveEndsAt(int point)
+    {
+        Transform player = GameObject.Find("PlayerOnMap").transform;
+        Vector3 next = GameObject.Find("StagePos").transform.GetChild(point).position;
+        Until(() => GameObject.Find("DebugUI").GetComponent<Text>().text.Contains("State: MoveEnd"), 120);
+        Assert.InRange(player.position.x, next.x - 0.1f, next.x + 0.1f);
+        Assert.InRange(player.position.y, next.y - 0.1f, next.y + 0.1f);
     }
 
     // Throws the ball and waits until it comes back into the player's reach.

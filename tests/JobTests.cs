@@ -63,6 +63,15 @@ public class JobTests
     }
 
     [Fact]
+    public void AThrowFromAFieldAboveZeroStaysInItsLane()
+    {
+        Game.ToBattle(() => GameObject.Find("PlayerTiles").transform.position = GameObject.Find("EnemyTiles").transform.position = new Vector3(0f, 5f, 0f));
+        Engine.Frame("space");
+        Game.Until(() => Game.Enemy.currentHP < 2f, 20);
+        Assert.Equal(5f, Game.Ball.transform.position.y);
+    }
+
+    [Fact]
     public void AReturningBallIsCaughtInTimeOrCostsHp()
     {
         Game.ToBattle();
@@ -136,11 +145,7 @@ public class JobTests
         Engine.Frame("x");
         Assert.Equal("MapScene", Game.Scene);
         Engine.Frame("x");
-        Transform player = GameObject.Find("PlayerOnMap").transform;
-        Vector3 next = GameObject.Find("StagePos").transform.GetChild(1).position;
-        Game.Until(() => GameObject.Find("DebugUI").GetComponent<Text>().text.Contains("State: MoveEnd"), 120);
-        Assert.InRange(player.position.x, next.x - 0.1f, next.x + 0.1f);
-        Assert.InRange(player.position.y, next.y - 0.1f, next.y + 0.1f);
+        Game.MapMoveEndsAt(1);
         Engine.Frame("x");
         Assert.Equal("BattleScene", Game.Scene);
         Assert.Equal(1, sceneChanger.currentStageNum);
@@ -148,6 +153,16 @@ public class JobTests
         Assert.Equal("FreakWood01", Game.Enemy.enemyObjName);
         Assert.False(sceneChanger.EventObjectActiveInHierarchy());
         Assert.Equal("BattleStart2", Game.State(Game.Manager.BattleUIObj, "Canvas/BattleStart"));
+    }
+
+    [Fact]
+    public void AMapOpenedPastItsLastPointSetsOutFromTheFirst()
+    {
+        Scenes.Start().currentStageNum = 6;
+        Engine.OpenScene("MapScene");
+        Engine.Frame();
+        Engine.Frame("x");
+        Game.MapMoveEndsAt(1);
     }
 
     [Fact]

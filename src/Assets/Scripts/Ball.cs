@@ -44,7 +44,7 @@ public class Ball : MonoBehaviour
 
         transform.position = holdingCharacterObj.transform.position + playerHandPosition;
 
-        ballTarget.Set(10f, transform.position.y, 0f);
+        ballTarget.Set(10f, 0f, 0f);
         ballSpeed = 0f;
         onTriggerTime = 0f;
 

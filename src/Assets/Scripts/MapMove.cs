@@ -69,6 +69,7 @@ public class MapMove : MonoBehaviour
         {
             //頭に戻す(超えた場合会話イベントが動かず、イベントフラグもたたないのでそれをいじる)
             playerObj.transform.Translate(stagePos[0].position);
+            stageNum = 0;
         }
         else
         {
