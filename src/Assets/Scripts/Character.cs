@@ -121,7 +121,7 @@ public class Character : MonoBehaviour
 
                 damagedSignal = true;
                 //ボールを少しバウンドさせる
-                ball.BallBounce(0.8f);
+                ball.BallBounce(defaultBounceGain);
             }
         }
         else
