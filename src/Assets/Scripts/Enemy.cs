@@ -170,7 +170,7 @@ public class Enemy : MonoBehaviour
     private int[] CheckThreatLevel()
     {
         //仮のtilechecker
-        int[] tmpChecker = new int[] { 0, 0 };
+        int[] tmpChecker;
         int[] checkThreatLevel = new int[] { 10,10,10,10 };
         
 
@@ -248,8 +248,7 @@ public class Enemy : MonoBehaviour
     //エネミーが選択したタイルに行く
     private void EnemyMove()
     {
-        int[] targetTileC = new int[2];
-        targetTileC = CheckThreatLevel();
+        int[] targetTileC = CheckThreatLevel();
 
         transform.position = enemyTiles.tiles[targetTileC[0], targetTileC[1]].tileCenter;
     }
